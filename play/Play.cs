@@ -75,7 +75,7 @@ public static class Play
 					Image i => $" alpha={i.color.a:F2}",
 					Renderer r => $" material={r.material?.name}" + string.Concat(r.material?.colors.Values.Select(k => $" color={k}") ?? []),
 					Light l => $" intensity={l.intensity:F2}",
-					AudioSource a => $" {(a.isPlaying ? "playing" : "stopped")} volume={a.volume:F2} pitch={a.pitch:F2}",
+					AudioSource a => $" {a.clip?.name} {(a.isPlaying ? "playing" : "stopped")} volume={a.volume:F2} pitch={a.pitch:F2}",
 					CinemachineCamera cam => $" Priority={cam.Priority}",
 					Rigidbody b => $" velocity={b.linearVelocity}",
 					_ => ""

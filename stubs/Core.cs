@@ -156,6 +156,9 @@ public class Coroutine
 		catch (Exception e) { Debug.LogError(e); done = true; }
 		if (routine.Current is WaitForSeconds w) until = Time.time + w.seconds;
 		waitFor = routine.Current as Coroutine;
+		// One that waits for this goes on in the same frame.
+		if (done)
+			foreach (Coroutine c in Engine.coroutines.Where(c => c.waitFor == this).ToList()) c.Step();
 	}
 }
 
