@@ -58,7 +58,24 @@ public static class Scenes
 		prompt.AddComponent<TMP_Text>().text = "INSERT COIN";
 		prompt.AddComponent<TMPWorldTextBlink>();
 		flow.insertCoinPrompt = prompt;
-		flow.raycaster = Make("LevelSelect", 0, 0).AddComponent<LevelSelectRaycaster>();
+		LevelSelectRaycaster raycaster = Make("LevelSelect", 0, 0).AddComponent<LevelSelectRaycaster>();
+		flow.raycaster = raycaster;
+		// The select camera's picture is shown on the display, which covers the screen.
+		GameObject display = Make("Display", 960, 540);
+		display.AddComponent<RectTransform>().sizeDelta = new Vector2(1920, 1080);
+		raycaster.display = display.AddComponent<RawImage>();
+		raycaster.cam = Make("SelectCamera", 0, 1, -30).AddComponent<Camera>();
+		GameObject terminalObject = Make("Terminal", 0, 1, -25);
+		Box(terminalObject, 2, 1.5f, false, 0.5f);
+		LevelTerminal terminal = terminalObject.AddComponent<LevelTerminal>();
+		terminal.screenRenderer = terminalObject.AddComponent<Renderer>();
+		terminal.normalMat = new Material { name = "normalMat" };
+		terminal.hoverMat = new Material { name = "hoverMat" };
+		terminal.screenRenderer.material = terminal.normalMat;
+		terminal.audioSource = terminalObject.AddComponent<AudioSource>();
+		terminal.hoverSfx = Clip("hoverSfx");
+		terminal.selectSfx = Clip("selectSfx");
+		terminal.levelSceneName = "Level_1";
 
 		GameObject tv = Make("TV", 3, 1, 0);
 		TVFlicker flicker = tv.AddComponent<TVFlicker>();

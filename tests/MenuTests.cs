@@ -93,6 +93,34 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void J4_TheMouseOnTheDisplayHoversAndClickSelectsTheTerminal()
+	{
+		Game.Start("MainMenu");
+		Renderer screen = Game.Get<Renderer>("Terminal");
+		Game.Run("101", "1 Return");
+		Game.Printed();
+		Game.Run("1 mouse=960,540", "5");
+		Assert.Equal("hoverMat", screen.material.name);
+		Assert.Single(Game.Printed().Split("plays hoverSfx")[1..]);
+		Game.Run("1 mouse=20,20");
+		Assert.Equal("normalMat", screen.material.name);
+		Game.Run("1 mouse=960,540", "1 click");
+		Assert.Contains("Terminal plays selectSfx", Game.Printed());
+		Game.Run("1");
+		Assert.Equal("Level_1", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void NoHoverOrSelectBeforeSelecting()
+	{
+		Game.Start("MainMenu");
+		Game.Run("101 mouse=960,540", "1 click", "1");
+		Assert.Equal("normalMat", Game.Get<Renderer>("Terminal").material.name);
+		Assert.DoesNotContain("Terminal plays", Game.Printed());
+		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
 	public void J15_TvFlickersWithinItsRangesAndTheOrbiterCircles()
 	{
 		Game.Start("MainMenu");
