@@ -220,11 +220,11 @@ public static class Debug
 	public static void LogError(object message) => Console.WriteLine("Error: " + message);
 }
 
-public enum KeyCode { Return, F, R, Mouse0 }
+public enum KeyCode { Return, F, R }
 
 public static class Input
 {
-	// Set by the host: the axes held and the keys and buttons pressed in this frame (Mouse0 for the left button).
+	// Set by the host: the axes held and the keys and buttons pressed in this frame ("Mouse0" for the left button).
 	public static readonly Dictionary<string, float> axes = new();
 	public static readonly HashSet<string> down = new();
 	public static Vector3 mousePosition;

@@ -9,7 +9,7 @@ namespace UnityEngine;
 public enum ForceMode { Force, Impulse }
 
 [Flags]
-public enum RigidbodyConstraints { None = 0, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationZ = 64, FreezeRotation = 112 }
+public enum RigidbodyConstraints { FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationZ = 64, FreezeRotation = 112 }
 
 public class Rigidbody : Component
 {
