@@ -92,7 +92,7 @@ public static class Physics
 	// The pairs (body's collider, other) that overlapped in the last step.
 	internal static HashSet<(Collider, Collider)> touching = new();
 
-	static List<T> Live<T>() => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToList();
+	static T[] Live<T>() where T : Object => Object.FindObjectsByType<T>(FindObjectsSortMode.None);
 	static bool InMask(Collider c, LayerMask mask) => (mask.value & (1 << c.gameObject.layer)) != 0;
 
 	public static bool CheckSphere(Vector3 position, float radius, LayerMask layerMask) =>
@@ -116,7 +116,7 @@ public static class Physics
 	internal static void Step()
 	{
 		HashSet<(Collider, Collider)> now = new();
-		List<Collider> all = Live<Collider>();
+		Collider[] all = Live<Collider>();
 		foreach (Rigidbody rb in Live<Rigidbody>())
 		{
 			Transform t = rb.transform;
