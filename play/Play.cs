@@ -57,7 +57,7 @@ public static class Play
 
 	static void Click(string name)
 	{
-		Button button = Engine.objects.Where(o => o.name == name && o.activeInHierarchy).Select(o => o.GetComponent<Button>()).FirstOrDefault(b => b && b.enabled);
+		Button button = UnityEngine.Object.FindObjectsByType<Button>(FindObjectsSortMode.None).FirstOrDefault(b => b.name == name && b.enabled);
 		if (button) button.onClick.Invoke();
 		else Console.WriteLine($"no active button {name}");
 	}

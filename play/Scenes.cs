@@ -24,7 +24,7 @@ public static class Scenes
 
 	static AudioClip Clip(string name) => new() { name = name };
 
-	static void Camera(float x, float y, float z) => Make("Main Camera", x, y, z).AddComponent<Camera>().gameObject.tag = "MainCamera";
+	static void MainCamera(float x, float y, float z) => Make("Main Camera", x, y, z).AddComponent<Camera>().gameObject.tag = "MainCamera";
 
 	// Both scenes hold one; its Awake keeps the first across loads.
 	static void GameManagerObject()
@@ -44,7 +44,7 @@ public static class Scenes
 	static void MainMenu()
 	{
 		GameManagerObject();
-		Camera(0, 2, -10);
+		MainCamera(0, 2, -10);
 		GameObject canvas = Make("Canvas", 960, 540);
 		MainMenuManager menu = canvas.AddComponent<MainMenuManager>();
 		menu.logoImage = Make("Logo", 960, 800, 0, canvas.transform).AddComponent<Image>();
@@ -108,7 +108,7 @@ public static class Scenes
 	static void Level1()
 	{
 		GameManagerObject();
-		Camera(30, 5, -20);
+		MainCamera(30, 5, -20);
 		Box(Make("Ground", 5.5f, -0.5f), 11, 1).gameObject.layer = Ground;
 		Box(Make("Slot", 12, -0.5f), 2, 1).gameObject.layer = Slot;
 		Box(Make("Ground (1)", 36.5f, -0.5f), 47, 1).gameObject.layer = Ground;
