@@ -180,11 +180,14 @@ public class LevelTests
 	[Fact]
 	public void GoalWithTooFewCollectiblesShowsNotEnough()
 	{
-		StartAt(58, 0.5f);
+		StartAt(2, 0.5f);
 		Manager.AddCollectible(2);
+		Game.Run("101");
+		Game.Find("Coin").transform.position = new Vector3(58, 0.5f, 0);
 		Game.Run("102");
 		Assert.True(Game.Shown("NotEnough"));
 		Assert.False(Game.Shown("LevelComplete") || Game.Shown("MainMenuButton"));
+		Assert.Equal(0f, Game.Get<Image>("Fade").color.a);
 	}
 
 	[Fact]

@@ -69,6 +69,8 @@ public class SceneTrigger : MonoBehaviour
         }
         else
         {
+            c.a = 0f;
+            fadeImage.color = c;
             if (notEnoughText) notEnoughText.gameObject.SetActive(true);
             if (mainMenuButton) mainMenuButton.gameObject.SetActive(false);
             if (levelCompleteText) levelCompleteText.gameObject.SetActive(false);
