@@ -17,7 +17,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J5_RollingPushesHarderAndJumpsOnlyFromTheGround()
+	public void RollingPushesHarderAndJumpsOnlyFromTheGround()
 	{
 		StartAt(2, 0.5f);
 		Game.Run("25 Horizontal=1");
@@ -33,7 +33,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J6_FTurnsTheCoinToWalkAtExactlyWalkSpeedAndBack()
+	public void FTurnsTheCoinToWalkAtExactlyWalkSpeedAndBack()
 	{
 		StartAt(2, 0.5f);
 		Game.Run("1", "1 F");
@@ -52,7 +52,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J7_RollLoopGrowsWithSpeedFadesInTheAirAndLandingPlaysAnImpact()
+	public void RollLoopGrowsWithSpeedFadesInTheAirAndLandingPlaysAnImpact()
 	{
 		StartAt(2, 0.5f);
 		AudioSource roll = Game.Get<CoinAudio>("Coin").rollSource;
@@ -84,7 +84,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J8_TouchingACollectibleCountsItOnceWithSoundAndEffect()
+	public void TouchingACollectibleCountsItOnceWithSoundAndEffect()
 	{
 		StartAt(8, 0.5f);
 		Game.Run("1");
@@ -96,7 +96,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J9_PlateLocksAndSpinsThenRaisesTheGateOnceThenFFlips()
+	public void PlateLocksAndSpinsThenRaisesTheGateOnceThenFFlips()
 	{
 		StartAt(19, 0.5f);
 		Game.Run("1", "1 F");
@@ -114,7 +114,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J10_RunningIntoTheLauncherThrowsTheCoinUp()
+	public void RunningIntoTheLauncherThrowsTheCoinUp()
 	{
 		StartAt(29.05f, 0.5f);
 		Game.Run("1");
@@ -123,7 +123,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J11_TrampolinePressesDownThenThrowsTheCoinAndComesBack()
+	public void TrampolinePressesDownThenThrowsTheCoinAndComesBack()
 	{
 		StartAt(50, 1f);
 		Transform pillow = Game.Find("Pillow").transform, spring = Game.Find("Spring").transform;
@@ -137,7 +137,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J12_DeathFadesAndReloadsAndRReloadsAtOnce()
+	public void DeathFadesAndReloadsAndRReloadsAtOnce()
 	{
 		StartAt(8, 0.5f);
 		Game.Run("1");
@@ -163,7 +163,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J13_GoalWithAllCollectiblesShowsLevelCompleteAndItsButtonLoadsTheMenu()
+	public void GoalWithAllCollectiblesShowsLevelCompleteAndItsButtonLoadsTheMenu()
 	{
 		StartAt(58, 0.5f);
 		Manager.AddCollectible(3);
@@ -191,7 +191,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void J14_TipFadesInWhileTheCoinIsInItsTrigger()
+	public void TipFadesInWhileTheCoinIsInItsTrigger()
 	{
 		StartAt(5, 0.5f);
 		TMP_Text tip = Game.Get<TMP_Text>("TipText");

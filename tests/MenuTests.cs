@@ -11,7 +11,7 @@ public class MenuTests
 	static int Priority(string cam) => Game.Get<CinemachineCamera>(cam).Priority;
 
 	[Fact]
-	public void J1_OneGameManagerFadesInEachSceneWithItsSoundAndHud()
+	public void OneGameManagerFadesInEachSceneWithItsSoundAndHud()
 	{
 		Game.Start("MainMenu");
 		Game.Run("1");
@@ -32,7 +32,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J2_LogoThenPlayButtonPopInAfterTheFade()
+	public void LogoThenPlayButtonPopInAfterTheFade()
 	{
 		Game.Start("MainMenu");
 		Game.Run("100");
@@ -59,7 +59,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3_WideThenBlinkingIntroThenReturnSelects()
+	public void WideThenBlinkingIntroThenReturnSelects()
 	{
 		Game.Start("MainMenu");
 		Game.Run("100");
@@ -93,7 +93,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_TheMouseOnTheDisplayHoversAndClickSelectsTheTerminal()
+	public void TheMouseOnTheDisplayHoversAndClickSelectsTheTerminal()
 	{
 		Game.Start("MainMenu");
 		Renderer screen = Game.Get<Renderer>("Terminal");
@@ -121,7 +121,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J15_TvFlickersWithinItsRangesAndTheOrbiterCircles()
+	public void TvFlickersWithinItsRangesAndTheOrbiterCircles()
 	{
 		Game.Start("MainMenu");
 		Vector3 pivot = Game.Find("Pivot").transform.position;
