@@ -169,24 +169,24 @@ public class Transform : Component
 	public Vector3 localPosition;
 	public Quaternion localRotation = Quaternion.identity;
 	public Vector3 localScale = Vector3.one;
-	Transform up;
+	Transform parentTransform;
 
 	// Setting the parent keeps the world position and rotation.
 	public Transform parent
 	{
-		get => up;
-		set { Vector3 p = position; Quaternion r = rotation; up = value; position = p; rotation = r; }
+		get => parentTransform;
+		set { Vector3 p = position; Quaternion r = rotation; parentTransform = value; position = p; rotation = r; }
 	}
-	public Transform root => up is null ? this : up.root;
+	public Transform root => parentTransform is null ? this : parentTransform.root;
 	public Vector3 position
 	{
-		get => up is null ? localPosition : up.position + up.rotation * localPosition;
-		set => localPosition = up is null ? value : Quaternion.Inverse(up.rotation) * (value - up.position);
+		get => parentTransform is null ? localPosition : parentTransform.position + parentTransform.rotation * localPosition;
+		set => localPosition = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * (value - parentTransform.position);
 	}
 	public Quaternion rotation
 	{
-		get => up is null ? localRotation : up.rotation * localRotation;
-		set => localRotation = up is null ? value : Quaternion.Inverse(up.rotation) * value;
+		get => parentTransform is null ? localRotation : parentTransform.rotation * localRotation;
+		set => localRotation = parentTransform is null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
 	}
 	public Vector3 forward => rotation * Vector3.forward;
 
@@ -203,7 +203,7 @@ public class Transform : Component
 		rotation = q * rotation;
 	}
 
-	internal bool IsUnder(GameObject g) => gameObject == g || up is not null && up.IsUnder(g);
+	internal bool IsUnder(GameObject g) => gameObject == g || parentTransform is not null && parentTransform.IsUnder(g);
 }
 
 public class HeaderAttribute : Attribute
